@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class EatingAnim : MonoBehaviour {
+	
+	private int currentEatIndex;
+	private int eatFrameCount;
+	private SpriteRenderer thisSpriteRenderer;
+	public Sprite[] eatingSprites;
+	
+	// Use this for initialization
+	void Start () {
+		currentEatIndex = 0;
+		eatFrameCount = eatingSprites.Length;
+		thisSpriteRenderer = gameObject.GetComponent<SpriteRenderer> ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	public void AdvanceOpenMouthAnim(){
+		// Stops at the last frame instead of wrapping round.
+		if((currentEatIndex + 1) < eatFrameCount){
+			currentEatIndex ++;
+			thisSpriteRenderer.sprite = eatingSprites[currentEatIndex];
+		}
+	}
+	
+	public void AdvanceCloseMouthAnim(){
+		// The check stops at index 1, so closing the mouth never returns to frame 0.
+		if((currentEatIndex - 1) > 0){
+			currentEatIndex --;
+			thisSpriteRenderer.sprite = eatingSprites[currentEatIndex];
+		}
+	}
+	
+}

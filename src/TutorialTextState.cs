@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TutorialTextState : MonoBehaviour
+{
+    //used during powerup tutorial
+    public bool activated = false;
+}
