@@ -33,8 +33,7 @@ public class EndGameAnimation : MonoBehaviour {
 			
 			for( int i = 0 ; i < MasterMixieManager.thisMixieManager.mixieList.Count ; i ++ ){
 				if(MasterMixieManager.thisMixieManager.mixieList[i].mixieEarned){
-					// An empty list here would make the Random.Range pick in AnimateFallingPrefab
-					// fail, so at least one creature must be earned.
+					// With no creature earned the holders fall empty and nothing is eaten.
 					usableMixiePrefabs.Add( MasterMixieManager.thisMixieManager.mixieList[i].inGameMixieGameObject );
 				}
 			}
@@ -108,11 +107,11 @@ public class EndGameAnimation : MonoBehaviour {
 
 		GameObject currentFallingPanelHolder = NGUITools.AddChild ( Utils.gameManager.gameObject, fallingMixieHolderPrefab );
 		currentFallingPanelHolder.transform.position += new Vector3 ( 0f, 0f, -.5f );
-		GameObject tempMixie = NGUITools.AddChild ( currentFallingPanelHolder, usableMixiePrefabs[UnityEngine.Random.Range(0 , usableMixieCount)] );
+		GameObject tempMixie = usableMixieCount > 0 ? NGUITools.AddChild ( currentFallingPanelHolder, usableMixiePrefabs[UnityEngine.Random.Range(0 , usableMixieCount)] ) : null;
 		Utils.autoScale (currentFallingPanelHolder);
 		Vector3 shrinkVec = currentFallingPanelHolder.transform.localScale;
 
-		tempMixie.renderer.sortingLayerName = "Mixies";
+		if ( tempMixie != null ) tempMixie.renderer.sortingLayerName = "Mixies";
 		
 		Animation currentFallingAnim = currentFallingPanelHolder.GetComponent<Animation> ();
 
@@ -163,7 +162,7 @@ public class EndGameAnimation : MonoBehaviour {
 		// RequireReceiver makes Unity log an error if the holder prefab has no
 		// AnimationBufferToMixie.
 		eatingEvent.messageOptions = SendMessageOptions.RequireReceiver;
-		currentFallingAnim ["fallClip"].clip.AddEvent (eatingEvent);
+		if ( tempMixie != null ) currentFallingAnim ["fallClip"].clip.AddEvent (eatingEvent);
 		
 		//selfDestroy
 		AnimationEvent currentFallingPrefabSelfDestruct = new AnimationEvent ();

@@ -146,12 +146,12 @@ public class HeartManager {
 				numMissedHearts++;
 			}
 
-			numMissedHearts += (diffInSeconds-secondsToNextHeart) / _secondsTotalToRefillHeart;
+			numMissedHearts += System.Math.Max (0, (diffInSeconds-secondsToNextHeart) / _secondsTotalToRefillHeart);
 
 			// The result stays within 0 to the max no matter how long the player was away.
 			NumberOfHearts = Mathf.Clamp (NumberOfHearts + numMissedHearts, 0, this._maxNumberOfHearts);
 
-			currentModSeconds = _secondsTotalToRefillHeart - System.Math.Abs (diffInSeconds % _secondsTotalToRefillHeart - secondsToNextHeart);
+			currentModSeconds = _secondsTotalToRefillHeart - ((diffInSeconds - secondsToNextHeart) % _secondsTotalToRefillHeart + _secondsTotalToRefillHeart) % _secondsTotalToRefillHeart;
 		
 
 		} else {

@@ -22,9 +22,8 @@ public class HeartUpdater : MonoBehaviour
 	{
 		_timeElapsed += Time.deltaTime;
 		
-		// The cast truncates, so a tick fires only once at least two seconds have accumulated, and
-		// then only one second is removed per frame.
-		if((int)_timeElapsed > 1)
+		// A tick fires once a whole second has accumulated; only one second is removed per frame.
+		if((int)_timeElapsed >= 1)
 		{
 			_timeElapsed--;
 			

@@ -34,6 +34,11 @@ public class MasterMixieManager : MonoBehaviour {
         }
     }
 
+    // A destroyed manager (the scene was left) would otherwise still queue, sound and report.
+    void OnDestroy() {
+        AchievementManager.MixieEarnedEvent -= OnMixieEarned;
+    }
+
     private void OnMixieEarned(AchievementManager.MixieAchievements earnedAchievement) {
         foreach (MixieInfo thisMixie in thisMixieManager.mixieList) {
             if (thisMixie.achievementEarned == earnedAchievement) {

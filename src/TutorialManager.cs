@@ -345,7 +345,7 @@ public class TutorialManager : MonoBehaviour
 	/// <summary>
 	/// Multi-trigger tutorials start their counter and wait for TutorialDoneFromScript. Checkmark
 	/// tutorials end here, and others hold the queue until a script trigger. With no current
-	/// tutorial, the popup is treated as finished.
+	/// tutorial (an intro popup), the popup is treated as finished and the queue is released.
 	/// </summary>
 	public void TutorialPopupAcknowledged ()
     {
@@ -468,6 +468,10 @@ public class TutorialManager : MonoBehaviour
                 queueEnabled = true;
             }
         }
+        else
+        {
+            queueEnabled = true;
+        }
 
     }
 
@@ -525,7 +529,7 @@ public class TutorialManager : MonoBehaviour
             // a scene name was found, and the tutorial status is saved either way.
             yield return new WaitForSeconds(1f);
             string sceneToLoad = SaveManager.Instance.GetLevelToLoadFromCache();
-            if(sceneToLoad != null)
+            if(!string.IsNullOrEmpty(sceneToLoad))
             {
                 SaveManager.Instance.ClearLevelToLoadCache();
                 Application.LoadLevel(sceneToLoad);
@@ -698,7 +702,7 @@ public class TutorialManager : MonoBehaviour
     {
         for (int i = 0; i < tutorialQueueList.Count; i++)
         {
-            while (tutorialQueueList[i].tutorialType == tutorial.tutorialType)
+            while (i < tutorialQueueList.Count && tutorialQueueList[i].tutorialType == tutorial.tutorialType)
             {
                 tutorialQueueList.RemoveAt(i);
             }
@@ -1075,7 +1079,7 @@ public class TutorialManager : MonoBehaviour
                 for (int i = 0; i < tutListInput.Count; i++)
                 {
                     foundTut = false;
-                    for (int j = 0; j <= Enum.GetValues(typeof(TutorialType)).Length; j++)
+                    for (int j = 0; j < Enum.GetValues(typeof(TutorialType)).Length; j++)
                     {
                         if ((int)tutListInput[i].tutorialType == j)
                         {
@@ -1093,7 +1097,7 @@ public class TutorialManager : MonoBehaviour
 
         { // Add new values that were added to the tutorial enum list
             bool foundTut = true;
-            for (int j = 0; j <= Enum.GetValues(typeof(TutorialType)).Length; j++)
+            for (int j = 0; j < Enum.GetValues(typeof(TutorialType)).Length; j++)
             {
                 foundTut = false;
                 for (int i = 0; i < tutListInput.Count; i++)

@@ -1,0 +1,7 @@
+using System;
+
+/// <summary>
+/// Sent when an objective completes; GridTransitionAnim can handle it.
+/// </summary>
+public class ObjectiveCompleteEventArgs : EventArgs {
+}
