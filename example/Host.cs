@@ -123,12 +123,15 @@ public static class Host
 		Console.Write(text);
 	}
 
-	static readonly string[] shownMembers = { "text", "color", "alpha", "enabled", "isEnabled", "interactable", "value", "sprite2D", "sprite", "IsPlaying" };
+	static readonly string[] shownMembers = { "text", "color", "alpha", "enabled", "isEnabled", "interactable", "value", "sprite2D", "sprite", "IsPlaying", "from", "to", "customValueOfNextNode" };
 	static readonly string[] anchorNames = { "leftAnchor", "rightAnchor", "bottomAnchor", "topAnchor" };
 
 	static void Describe(Transform t, string indent, StringBuilder text)
 	{
-		text.Append(indent).Append(t.gameObject.name).Append(t.gameObject.activeSelf ? " (active)" : " (inactive)").AppendLine();
+		text.Append(indent).Append(t.gameObject.name).Append(t.gameObject.activeSelf ? " (active)" : " (inactive)");
+		if (t.localPosition.x != 0f || t.localPosition.y != 0f)
+			text.Append(" at ").Append(t.localPosition);
+		text.AppendLine();
 		foreach (Component c in t.gameObject.GetComponents<Component>())
 		{
 			if (c is Transform)
@@ -178,18 +181,18 @@ public static class Host
 		property.SetValue(script, Convert(value, property.PropertyType));
 	}
 
-	/// <summary>NAME.Script.Method[=arg]: calls a public method, as a button wired to it would.</summary>
+	/// <summary>NAME.Script.Method[=arg]: calls a public method (static ones too), as a button wired to it would.</summary>
 	static void Call(string arg)
 	{
 		int equals = arg.IndexOf('=');
 		object script = Script(equals < 0 ? arg : arg.Substring(0, equals), out string methodName);
 		int arity = equals < 0 ? 0 : 1;
-		foreach (MethodInfo method in script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+		foreach (MethodInfo method in script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
 		{
 			if (method.Name != methodName || method.GetParameters().Length != arity)
 				continue;
 			object[] parameters = arity == 0 ? null : new[] { Convert(arg.Substring(equals + 1), method.GetParameters()[0].ParameterType) };
-			method.Invoke(script, parameters);
+			method.Invoke(method.IsStatic ? null : script, parameters);
 			return;
 		}
 		throw new ArgumentException("No method " + arg);
