@@ -77,7 +77,7 @@ public static class GameScenes
 		tutorials.TutorialTextOnScreenTopOverlay = topOverlay;
 		ScreenText("TutorialTextOnScreenMiddle", ui);
 		GameObject middleOverlay = Sprite2D("TutorialTextOnScreenMiddleOverlay", ui);
-		AddClicks(middleOverlay, new EventDelegate(tutorials, "NextGridAction"));
+		AddClicks(middleOverlay, new EventDelegate(tutorials, "NextGridAction"), new EventDelegate(swipe, "EnableInputFromPopup"));
 		middleOverlay.SetActive(false);
 		tutorials.TutorialTextOnScreenMiddleOverlay = middleOverlay;
 
@@ -94,12 +94,14 @@ public static class GameScenes
 		tutorials.tutCompleteCheckmark = Button("TutCompleteCheckmark", complete, Reverse(complete),
 			new EventDelegate(tutorials, "TutorialFinished"), new EventDelegate(swipe, "EnableInputFromPopup"));
 
-		// End of game: try again (the mixies clear the board), return, reload.
+		// End of game and pause menu: try again (the mixies clear the board), return, reload, pause, resume.
 		GameObject endGame = Make("EndGameMenu", ui);
 		ReturnToLevelSelect returner = endGame.AddComponent<ReturnToLevelSelect>();
 		Button("TryAgainButton", endGame, new EventDelegate(returner, "ClearBoardReloadLevel"));
 		Button("ReturnButton", endGame, new EventDelegate(returner, "ReturnToLevelSelection"));
 		Button("ReloadButton", endGame, new EventDelegate(returner, "ReloadCurrentLevel"));
+		Button("PauseButton", endGame, new EventDelegate(swipe, "DisableInputFromPauseMenu"));
+		Button("ResumeGameButton", endGame, new EventDelegate(swipe, "EnableInputFromPauseMenu"));
 
 		// Mixies earned here (the tutorial achievement) unlock here.
 		GameObject mixies = Make("MixieManager", ui);

@@ -165,50 +165,71 @@ public static class Host
 		return property != null && property.GetIndexParameters().Length == 0 ? property.GetValue(target) : null;
 	}
 
-	/// <summary>NAME.Script.member=VALUE: sets an inspector value (or a value the game itself would set).</summary>
+	/// <summary>
+	/// NAME.Script.member=VALUE: sets an inspector value, or a value the game itself would set; the
+	/// member may be a path through fields and list indices (list.0.field).
+	/// </summary>
 	static void Set(string arg)
 	{
 		int equals = arg.IndexOf('=');
-		object script = Script(arg.Substring(0, equals), out string member);
+		object target = Target(arg.Substring(0, equals), out string member);
 		string value = arg.Substring(equals + 1);
-		FieldInfo field = script.GetType().GetField(member, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-		if (field != null)
+		if (target is System.Collections.IList list)
 		{
-			field.SetValue(script, Convert(value, field.FieldType));
+			list[int.Parse(member)] = Convert(value, list.GetType().IsArray ? list.GetType().GetElementType() : list.GetType().GetGenericArguments()[0]);
 			return;
 		}
-		PropertyInfo property = script.GetType().GetProperty(member, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-		property.SetValue(script, Convert(value, property.PropertyType));
+		FieldInfo field = target.GetType().GetField(member, AnyInstance);
+		if (field != null)
+			field.SetValue(target, Convert(value, field.FieldType));
+		else
+		{
+			PropertyInfo property = target.GetType().GetProperty(member, AnyInstance);
+			property.SetValue(target, Convert(value, property.PropertyType));
+		}
 	}
 
 	/// <summary>NAME.Script.Method[=arg]: calls a public method (static ones too), as a button wired to it would.</summary>
 	static void Call(string arg)
 	{
 		int equals = arg.IndexOf('=');
-		object script = Script(equals < 0 ? arg : arg.Substring(0, equals), out string methodName);
+		object target = Target(equals < 0 ? arg : arg.Substring(0, equals), out string methodName);
 		int arity = equals < 0 ? 0 : 1;
-		foreach (MethodInfo method in script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
+		foreach (MethodInfo method in target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
 		{
 			if (method.Name != methodName || method.GetParameters().Length != arity)
 				continue;
 			object[] parameters = arity == 0 ? null : new[] { Convert(arg.Substring(equals + 1), method.GetParameters()[0].ParameterType) };
-			method.Invoke(method.IsStatic ? null : script, parameters);
+			method.Invoke(method.IsStatic ? null : target, parameters);
 			return;
 		}
 		throw new ArgumentException("No method " + arg);
 	}
 
-	static Component Script(string path, out string member)
+	const BindingFlags AnyInstance = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+	/// <summary>NAME.Script[.member...].last: the object that holds the last member.</summary>
+	static object Target(string path, out string last)
 	{
-		int last = path.LastIndexOf('.');
-		member = path.Substring(last + 1);
-		path = path.Substring(0, last);
-		int dot = path.LastIndexOf('.');
-		string typeName = path.Substring(dot + 1);
-		foreach (Component c in Find(path.Substring(0, dot)).GetComponents<Component>())
-			if (c.GetType().Name == typeName)
-				return c;
-		throw new ArgumentException("No script " + path);
+		string[] parts = path.Split('.');
+		object target = null;
+		foreach (Component c in Find(parts[0]).GetComponents<Component>())
+			if (c.GetType().Name == parts[1])
+				target = c;
+		if (target == null)
+			throw new ArgumentException("No script " + parts[0] + "." + parts[1]);
+		for (int i = 2; i < parts.Length - 1; i++)
+		{
+			if (target is System.Collections.IList list)
+				target = list[int.Parse(parts[i])];
+			else
+			{
+				FieldInfo field = target.GetType().GetField(parts[i], AnyInstance);
+				target = field != null ? field.GetValue(target) : target.GetType().GetProperty(parts[i], AnyInstance).GetValue(target);
+			}
+		}
+		last = parts[parts.Length - 1];
+		return target;
 	}
 
 	static object Convert(string value, Type type)
@@ -217,6 +238,12 @@ public static class Host
 			return Enum.Parse(type, value, true);
 		if (type == typeof(GameObject))
 			return Find(value);
+		if (type == typeof(Board) || type == typeof(BoardPanel))
+		{
+			string[] cell = value.Split(',');
+			Board board = Utils.gameManager.board[int.Parse(cell[0]), int.Parse(cell[1])];
+			return type == typeof(Board) ? board : board.panel;
+		}
 		if (typeof(UnityEngine.Object).IsAssignableFrom(type))
 			return Find(value).GetComponent(type);
 		return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);

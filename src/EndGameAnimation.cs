@@ -33,7 +33,8 @@ public class EndGameAnimation : MonoBehaviour {
 			
 			for( int i = 0 ; i < MasterMixieManager.thisMixieManager.mixieList.Count ; i ++ ){
 				if(MasterMixieManager.thisMixieManager.mixieList[i].mixieEarned){
-					// With no creature earned the holders fall empty and nothing is eaten.
+					// An empty list here would make the Random.Range pick in AnimateFallingPrefab
+					// fail, so at least one creature must be earned.
 					usableMixiePrefabs.Add( MasterMixieManager.thisMixieManager.mixieList[i].inGameMixieGameObject );
 				}
 			}
@@ -107,11 +108,11 @@ public class EndGameAnimation : MonoBehaviour {
 
 		GameObject currentFallingPanelHolder = NGUITools.AddChild ( Utils.gameManager.gameObject, fallingMixieHolderPrefab );
 		currentFallingPanelHolder.transform.position += new Vector3 ( 0f, 0f, -.5f );
-		GameObject tempMixie = usableMixieCount > 0 ? NGUITools.AddChild ( currentFallingPanelHolder, usableMixiePrefabs[UnityEngine.Random.Range(0 , usableMixieCount)] ) : null;
+		GameObject tempMixie = NGUITools.AddChild ( currentFallingPanelHolder, usableMixiePrefabs[UnityEngine.Random.Range(0 , usableMixieCount)] );
 		Utils.autoScale (currentFallingPanelHolder);
 		Vector3 shrinkVec = currentFallingPanelHolder.transform.localScale;
 
-		if ( tempMixie != null ) tempMixie.renderer.sortingLayerName = "Mixies";
+		tempMixie.renderer.sortingLayerName = "Mixies";
 		
 		Animation currentFallingAnim = currentFallingPanelHolder.GetComponent<Animation> ();
 
@@ -162,7 +163,7 @@ public class EndGameAnimation : MonoBehaviour {
 		// RequireReceiver makes Unity log an error if the holder prefab has no
 		// AnimationBufferToMixie.
 		eatingEvent.messageOptions = SendMessageOptions.RequireReceiver;
-		if ( tempMixie != null ) currentFallingAnim ["fallClip"].clip.AddEvent (eatingEvent);
+		currentFallingAnim ["fallClip"].clip.AddEvent (eatingEvent);
 		
 		//selfDestroy
 		AnimationEvent currentFallingPrefabSelfDestruct = new AnimationEvent ();

@@ -92,7 +92,12 @@ public class GameManager : MonoBehaviour {
 		objectiveManagerScript = GetComponent<ObjectiveManager>();
 	}
 
+	/// <summary>
+	/// Input is cut before a restart or reload (SwipeManager's gates are static), so a new game
+	/// gives it back before its tutorials may cut it again.
+	/// </summary>
 	void Start () {
+		Utils.swipeManager.EnableAllInput();
 		NewGridSetup();
 		CheckBoardForTutorials();
 	}

@@ -157,7 +157,8 @@ public class GameSceneTests
 		Assert.Null(Gm.board[0, 0].piece);
 		Assert.NotNull(Gm.board[2, 1].piece);
 
-		// No mixie earned: the holders fall empty, then the level restarts fresh, and 2048 mode costs no heart.
+		// The board clear needs an earned mixie; the level restarts fresh, and 2048 mode costs no heart.
+		MasterMixieManager.thisMixieManager.mixieList[0].mixieEarned = true;
 		GameManager before = Gm;
 		TestGame.Run("tap:TryAgainButton", "wait:4");
 		Assert.NotSame(before, Gm);
@@ -190,6 +191,7 @@ public class GameSceneTests
 	public void LevelModeCostsAHeartOnlyWhenNotWonAndGameOverSignalsTheAnimator()
 	{
 		TestGame.Start("Level1");
+		MasterMixieManager.thisMixieManager.mixieList[0].mixieEarned = true;
 		TestGame.Run("tap:ReturnButton");
 		Assert.Equal("Level_Selection", Application.loadedLevelName);
 		Assert.Equal(4, Hearts);
