@@ -31,7 +31,9 @@ public static class LandingScene
 			GameObject earned = Template(mixie);
 			earned.AddComponent<SpriteRenderer>().sprite = new Sprite { name = mixie };
 			earned.AddComponent<Animator>();
-			earned.AddComponent<RandomBlinker>().blinkSprite = new Sprite { name = mixie + "Blink" };
+			RandomBlinker blinker = earned.AddComponent<RandomBlinker>();
+			blinker.blinkSprite = new Sprite { name = mixie + "Blink" };
+			blinker.mixieType = (GameManager.MixiePieces)Enum.Parse(typeof(GameManager.MixiePieces), mixie);
 			earned.AddComponent<LandingScreenMixieSpriteFormatter>();
 			Toggle(earned);
 			TweenRotation wobble = earned.AddComponent<TweenRotation>();
