@@ -97,11 +97,12 @@ public static class GameScenes
 		// End of game and pause menu: try again (the mixies clear the board), return, reload, pause, resume.
 		GameObject endGame = Make("EndGameMenu", ui);
 		ReturnToLevelSelect returner = endGame.AddComponent<ReturnToLevelSelect>();
-		Button("TryAgainButton", endGame, new EventDelegate(returner, "ClearBoardReloadLevel"));
-		Button("ReturnButton", endGame, new EventDelegate(returner, "ReturnToLevelSelection"));
-		Button("ReloadButton", endGame, new EventDelegate(returner, "ReloadCurrentLevel"));
+		EventDelegate click = new EventDelegate(endGame.AddComponent<GamePlaySoundsInterface>(), "PlayButtonClickSound");
+		Button("TryAgainButton", endGame, click, new EventDelegate(returner, "ClearBoardReloadLevel"));
+		Button("ReturnButton", endGame, click, new EventDelegate(returner, "ReturnToLevelSelection"));
+		Button("ReloadButton", endGame, click, new EventDelegate(returner, "ReloadCurrentLevel"));
 		Button("PauseButton", endGame, new EventDelegate(swipe, "DisableInputFromPauseMenu"));
-		Button("ResumeGameButton", endGame, new EventDelegate(swipe, "EnableInputFromPauseMenu"));
+		Button("ResumeGameButton", endGame, click, new EventDelegate(swipe, "EnableInputFromPauseMenu"));
 
 		// Mixies earned here (the tutorial achievement) unlock here.
 		GameObject mixies = Make("MixieManager", ui);
