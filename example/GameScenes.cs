@@ -16,6 +16,13 @@ public static class GameScenes
 
 	public static void Build(string sceneName)
 	{
+		// The 5x5 grid stays behind its purchase: whatever loads it, the game's own check must pass.
+		if (sceneName == "Grid5x5" && !SaveManager.Instance.Is5x5GridEnabled() && !SaveManager.Instance.IsSavedStateExists(LeaderboardManager.GridSize.leaderboard_5x5_grid))
+		{
+			Debug.Log("Grid5x5 is locked: buy it on the landing screen.");
+			Application.LoadLevel(0);
+			return;
+		}
 		bool mode2048 = sceneName == "Grid4x4" || sceneName == "Grid5x5" || sceneName == "Tutorial2048";
 
 		Make("GameRoot", null).AddComponent<Camera>().orthographicSize = 5f;

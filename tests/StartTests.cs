@@ -8,6 +8,7 @@ public class StartTests
 	public void EveryRegisteredSceneLoadsAndRunsWithoutAnError()
 	{
 		TestGame.Start();
+		AndroidInAppPurchaseManager.instance.MarkPurchasedForTest("grid_5x5");
 		foreach (string scene in new[] { "Landing", "Level_Selection" }.Concat(Scenes.GameSceneNames))
 		{
 			string output = TestGame.Run("load:" + scene, "wait:5");

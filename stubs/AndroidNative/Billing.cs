@@ -6,7 +6,10 @@
 // (EngineHost.Reset) starts with no listeners.
 using System.Collections.Generic;
 using UnionAssets.FLE;
+using System.Runtime.CompilerServices;
 using UnityEngine;
+
+[assembly: InternalsVisibleTo("NA2048.Tests")]
 
 namespace UnionAssets.FLE
 {
@@ -127,7 +130,7 @@ public class AndroidInAppPurchaseManager : MonoBehaviour
 	/// <summary>TEST ONLY: the product counts as purchased for the current player (saved-data folder),
 	/// also when the store loads after a restart, and the purchase event fires successful now, as a
 	/// completed purchase would. Nothing in the game calls this.</summary>
-	public void MarkPurchasedForTest(string SKU)
+	internal void MarkPurchasedForTest(string SKU)
 	{
 		AndroidInventory.SetPurchased(SKU, true);
 		Dispatch("on_product_purchased", new BillingResult(0, "Purchase successful (test).", new GooglePurchaseTemplate { SKU = SKU }));
