@@ -15,9 +15,7 @@ public class AchievementTests : IDisposable
 
 	public AchievementTests()
 	{
-		Environment.SetEnvironmentVariable("NA2048_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-		// Managers of earlier tests' worlds stay subscribed to the static event; start without them.
-		typeof(AchievementManager).GetField("MixieEarnedEvent", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		TestGame.NewPlayer();
 		EngineHost.Reset();
 		Console.SetOut(output);
 	}

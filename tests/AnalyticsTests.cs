@@ -10,12 +10,7 @@ public class AnalyticsTests
 {
 	static string[] Hits(Action call)
 	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try { call(); }
-		finally { Console.SetOut(console); }
-		return output.ToString().Split('\n').Where(line => line.StartsWith("GoogleAnalytics.")).Select(line => line.TrimEnd('\r')).ToArray();
+		return TestGame.Capture(call).Split('\n').Where(line => line.StartsWith("GoogleAnalytics.")).Select(line => line.TrimEnd('\r')).ToArray();
 	}
 
 	static object Argument(Type type) =>

@@ -13,16 +13,6 @@ public class LandingTests
 	internal static bool Active(string name) { return Host.Find(name).activeInHierarchy; }
 	static SaveManager Save { get { return SaveManager.Instance; } }
 
-	internal static string Capture(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
-
 	static bool[] Pages(string theme)
 	{
 		return Enumerable.Range(0, 5).Select(i => Active(theme + "ThemePage" + i)).ToArray();
@@ -31,7 +21,7 @@ public class LandingTests
 	[Fact]
 	public void J1_ThemeStartsLightSwapsPagesAndIsKeptOnTheNextStart()
 	{
-		string log = Capture(() => TestGame.Start());
+		string log = TestGame.Capture(() => TestGame.Start());
 		Assert.Contains("action=InitializeTheme, label=Light", log);
 		Assert.All(Pages("Light"), Assert.True);
 		Assert.All(Pages("Dark"), Assert.False);
@@ -215,7 +205,7 @@ public class LandingTests
 	[Fact]
 	public void J8_TogglesStartFromTheSavedStateFlipSaveAndMute()
 	{
-		Assert.Contains("AudioSource.Play: clip=MainTheme volume=0.6 pitch=1 loop=True mute=False", Capture(() => TestGame.Start()));
+		Assert.Contains("AudioSource.Play: clip=MainTheme volume=0.6 pitch=1 loop=True mute=False", TestGame.Capture(() => TestGame.Start()));
 		Assert.False(Active("MusicOffIcon"));
 		Assert.True(Active("SoundOnIcon"));
 		Assert.Equal(false, Save.GetToggleState(ToggleState.StatesToToggle.ConserveBattery));
@@ -271,7 +261,7 @@ public class LandingTests
 	{
 		TestGame.Start();
 		TestGame.Run("load:Tutorial2048");
-		string log = Capture(AchievementManager.TutorialCompleted);
+		string log = TestGame.Capture(AchievementManager.TutorialCompleted);
 		Assert.Single(Regex.Matches(log, "Adding Mixie: Reptilly"));
 		Assert.Single(Regex.Matches(log, "action=UnlockMixie, label=Reptilly"));
 	}

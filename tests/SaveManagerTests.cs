@@ -11,8 +11,7 @@ public class SaveManagerTests
 	/// <summary>A new player: an empty saved-data folder and a fresh world.</summary>
 	static SaveManager NewPlayer()
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "na2048-tests", Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("NA2048_DATA_PATH", folder);
+		TestGame.NewPlayer();
 		return Restart();
 	}
 

@@ -18,7 +18,7 @@ public class SmallComponentTests
 
 	public SmallComponentTests()
 	{
-		Environment.SetEnvironmentVariable("NA2048_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+		TestGame.NewPlayer();
 		EngineHost.Reset();
 	}
 

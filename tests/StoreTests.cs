@@ -12,7 +12,7 @@ public class StoreTests
 	{
 		TestGame.Start();
 		Save.Enable5x5Grid();
-		string start = LandingTests.Capture(() => TestGame.Restart());
+		string start = TestGame.Capture(() => TestGame.Restart());
 		Assert.Contains("5x5 Grid Locked!", start);
 		Assert.Contains("Remove Ads Grid Locked!", start);
 		Assert.False(Save.Is5x5GridEnabled());
@@ -37,7 +37,7 @@ public class StoreTests
 	{
 		TestGame.Start();
 		TestGame.Run("tap:Grid5x5Button", "tap:PlayButton");
-		string log = LandingTests.Capture(() => AndroidInAppPurchaseManager.instance.MarkPurchasedForTest("grid_5x5"));
+		string log = TestGame.Capture(() => AndroidInAppPurchaseManager.instance.MarkPurchasedForTest("grid_5x5"));
 		Assert.Contains("action=BuyIAP, label=grid_5x5", log);
 		Assert.Contains("SendTransactionHit: id=grid_5x5", log);
 		Assert.True(Save.Is5x5GridEnabled());
@@ -46,7 +46,7 @@ public class StoreTests
 		Assert.True(Save.IsRemoveAdsEnabled());
 		Assert.False(LandingTests.Active("RemoveAdsButton"));
 
-		string start = LandingTests.Capture(() => TestGame.Restart());
+		string start = TestGame.Capture(() => TestGame.Restart());
 		Assert.Contains("5x5 Grid Unlocked!", start);
 		Assert.Contains("Remove Ads Unlocked!", start);
 		Assert.False(LandingTests.Active("RemoveAdsButton"));
@@ -69,8 +69,8 @@ public class StoreTests
 		Screen.width = 720;
 		Screen.height = 1280;
 		MixieGardenShareManager share = LandingTests.Get<MixieGardenShareManager>("MixieGardenShareManager");
-		Assert.DoesNotContain("StartShareIntent", LandingTests.Capture(share.ShareScreenshot));
-		string log = LandingTests.Capture(() => EngineHost.RunFrame(0.1f)) + TestGame.Run("tap:ShareFacebookButton", "tap:ShareTwitterButton");
+		Assert.DoesNotContain("StartShareIntent", TestGame.Capture(share.ShareScreenshot));
+		string log = TestGame.Capture(() => EngineHost.RunFrame(0.1f)) + TestGame.Run("tap:ShareFacebookButton", "tap:ShareTwitterButton");
 		string[] shares = log.Split('\n').Where(l => l.StartsWith("AndroidSocialGate")).Select(l => l.Substring(l.IndexOf("text="))).ToArray();
 		Assert.Equal(new[]
 		{

@@ -34,30 +34,51 @@ public static class TestGame
 	/// <summary>A new player: empty saved data, then the first scene.</summary>
 	public static void Start(string scene = "Landing")
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "na2048-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		Environment.SetEnvironmentVariable("NA2048_DATA_PATH", folder);
-		Restart(scene);
+		NewPlayer();
+		Host.Start(scene);
 	}
 
 	/// <summary>The same player's next start: saved data kept, everything else new.</summary>
 	public static void Restart(string scene = "Landing")
 	{
+		ResetStatics();
+		Host.Start(scene);
+	}
+
+	/// <summary>An empty saved-data folder and the game's static state as a new process has it; no scene yet.</summary>
+	public static void NewPlayer()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "na2048-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		Environment.SetEnvironmentVariable("NA2048_DATA_PATH", folder);
+		ResetStatics();
+	}
+
+	static void ResetStatics()
+	{
 		foreach (KeyValuePair<FieldInfo, object> field in initialStatics)
 			field.Key.SetValue(null, field.Value);
-		Host.Start(scene);
 	}
 
 	/// <summary>Runs the commands and returns what the run printed.</summary>
 	public static string Run(params string[] commands)
+	{
+		return Capture(() =>
+		{
+			foreach (string command in commands)
+				Host.Run(command);
+		});
+	}
+
+	/// <summary>Returns what the action printed.</summary>
+	public static string Capture(Action action)
 	{
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
 		try
 		{
-			foreach (string command in commands)
-				Host.Run(command);
+			action();
 		}
 		finally
 		{
