@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -93,8 +94,8 @@ public class HeartManager {
 
 		ES2.Save (NumberOfHearts, _heartInfoHeartNumKey, _settings);
 		ES2.Save (secondsLeftToNextHeart, _heartInfoSecondsKey, _settings);
-		// Stored as text. It must stay readable by DateTime.Parse in LoadHeartInfo.
-		ES2.Save (DateTime.Now.ToString(), _heartInfoTimeKey, _settings);
+		// Stored as text in the invariant culture, so LoadHeartInfo reads it whatever the device's culture.
+		ES2.Save (DateTime.Now.ToString(CultureInfo.InvariantCulture), _heartInfoTimeKey, _settings);
 
 
 	}
@@ -126,12 +127,14 @@ public class HeartManager {
 
 		
 		if(ES2.Exists(_heartInfoTimeKey,_settings)){
-					oldTime = DateTime.Parse( ES2.Load<string>(_heartInfoTimeKey,_settings));
+					oldTime = DateTime.Parse( ES2.Load<string>(_heartInfoTimeKey,_settings), CultureInfo.InvariantCulture);
 
 		   }
 
 		}catch(Exception e){
 			Debug.Log (string.Format ("Exception Loading Heart Info! {0}",e.ToString ()) );
+			// Without a readable time, no time away is counted.
+			oldTime = DateTime.Now;
 		}
 
 		if (!heartsFull) {

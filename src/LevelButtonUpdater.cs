@@ -90,7 +90,8 @@ public class LevelButtonUpdater : MonoBehaviour {
 			
 			
 			//Update objective
-			thisLevelsObjectiveList.levelName = thisLevelInfo.levelName;
+			if(thisLevelsObjectiveList != null)
+				thisLevelsObjectiveList.levelName = thisLevelInfo.levelName;
 		}
 		else
 		{

@@ -43,9 +43,14 @@ public class LevelManager : ScriptableObject {
                 }
                 else if (w > 0)
                 {
-                    // The first level of a later world depends on the last level of the previous
-                    // world; an empty previous world makes this index -1.
-                    prevLevel = worldList[w - 1].levelSelectionButtons[worldList[w - 1].levelSelectionButtons.Count - 1];
+                    // The first level of a later world depends on the last level of the nearest
+                    // earlier world that has levels; with none, it is the map's first level.
+                    prevLevel = null;
+                    for (int pw = w - 1; pw >= 0 && prevLevel == null; pw--)
+                        if (worldList[pw].levelSelectionButtons.Count > 0)
+                            prevLevel = worldList[pw].levelSelectionButtons[worldList[pw].levelSelectionButtons.Count - 1];
+                    if (prevLevel == null)
+                        thisLevel.enabled = true;
                 }
                 else if (w == 0 && l == 0)
                 {

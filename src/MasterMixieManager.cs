@@ -102,7 +102,8 @@ public class MasterMixieManager : MonoBehaviour {
             if (!toggleTween.IsTweening()) {
                 // This coroutine removes the finished mixie before its first yield, so it is off
                 // the queue before doingMixieEarned is cleared.
-                StartCoroutine(PlayMixieNotificationFinished());
+                // Waited for, so the next mixie starts only after TimeBetweenNotifications.
+                yield return StartCoroutine(PlayMixieNotificationFinished());
                 stillTweening = false;
             }
             yield return new WaitForEndOfFrame();

@@ -21,6 +21,7 @@ public class SoundListHolder : ScriptableObject {
 		for (int i = 0; i < soundList.Count; i++) {
 			if (soundList [i] == null) {
 				Debug.Log ("soundList[x] is null in onEnable creating new one");
+				soundList [i] = new NordabexSound (soundTypeToEdit);
 			}
 			soundList [i].Init ();
 		}

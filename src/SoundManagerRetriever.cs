@@ -8,10 +8,11 @@ public class SoundManagerRetriever : MonoBehaviourSingleton<SoundManagerRetrieve
 
     void Awake()
     {
-        // A duplicate destroys its object, but the rest of Awake still runs on it this frame.
+        // A duplicate destroys its object and stops here, so it adds no source and plays nothing.
         if (this != Instance)
         {
             Destroy(this.gameObject);
+            return;
         }
 
         // An existing AudioSource is reused, and one is added only if none is present.

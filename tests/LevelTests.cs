@@ -71,6 +71,15 @@ public class LevelTests
 		SaveManager.Instance.SaveHighScore(1000, "Level2");
 		TestGame.Run("load:Level_Selection");
 		Assert.Equal(new[] { true, false, true, false }, new[] { Open(1), Open(2), Open(3), Open(4) });
+
+		// An empty world in between: the next world's first level still waits on the last level before it.
+		LevelManager map = (LevelManager)Resources.Load("LevelConfig/LevelManagerBase", typeof(LevelManager));
+		map.worldList.Insert(1, new WorldInfo());
+		map.InitMap();
+		Assert.True(map.worldList[2].levelSelectionButtons[0].enabled);
+		SaveManager.Instance.SaveHighScore(0, "Level2");
+		map.InitMap();
+		Assert.False(map.worldList[2].levelSelectionButtons[0].enabled);
 	}
 
 	[Theory]
@@ -120,12 +129,12 @@ public class LevelTests
 		HeartManager.Instance.PlayerLosesHeart();
 		HeartManager.Instance.SaveHeartInfo(30);
 		// 200 s away with 30 s left: one heart at 30 s, one at 150 s, 70 s to the next.
-		ES2.Save(DateTime.Now.AddSeconds(-200).ToString(), "HEART_INFO_HEART_TIME", settings);
+		ES2.Save(DateTime.Now.AddSeconds(-200).ToString(System.Globalization.CultureInfo.InvariantCulture), "HEART_INFO_HEART_TIME", settings);
 		int secondsLeft = HeartManager.Instance.LoadHeartInfo();
 		Assert.Equal(4, HeartManager.Instance.NumberOfHearts);
 		Assert.InRange(secondsLeft, 69, 70);
 
-		ES2.Save(DateTime.Now.AddHours(-5).ToString(), "HEART_INFO_HEART_TIME", settings);
+		ES2.Save(DateTime.Now.AddHours(-5).ToString(System.Globalization.CultureInfo.InvariantCulture), "HEART_INFO_HEART_TIME", settings);
 		TestGame.Restart("Level_Selection");
 		Assert.Equal("5", Text("HeartCount"));
 		Assert.Equal("Full", Text("HeartTimer"));

@@ -36,4 +36,15 @@ public class SoundTests
 		Assert.False(music.mute);
 		Assert.Contains("clip=PageSwoosh volume=0.5 pitch=1.2 loop=False mute=True", TestGame.Capture(() => Sounds.PlaySound(Types.LS_PageSwitch)));
 	}
+
+	[Fact]
+	public void AnEmptyEntryOfTheSoundListIsReplacedAndTheLaterSoundsStillLoad()
+	{
+		TestGame.Start();
+		SoundListHolder holder = ScriptableObject.CreateInstance<SoundListHolder>();
+		holder.soundList = new System.Collections.Generic.List<NordabexSound> { null, new NordabexSound(Types.GS_Pause) };
+		typeof(SoundListHolder).GetMethod("OnEnable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(holder, null);
+		Assert.NotNull(holder.soundList[0].nordabexAudioSourceList);
+		Assert.NotNull(holder.soundList[1].nordabexAudioSourceList);
+	}
 }
