@@ -37,6 +37,11 @@ public class GridSizeSelector : MonoBehaviour
         InitGrid();
     }
 
+    private void OnDestroy()
+    {
+        InAppPurchaseManager.ProductGrid5x5Updated -= InAppPurchaseManager_ProductGrid5x5Updated;
+    }
+
     private void InitRewardVideoButton()
     {
         if (ShowVideoButton != null)

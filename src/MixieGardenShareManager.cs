@@ -45,7 +45,11 @@ public class MixieGardenShareManager : MonoBehaviour {
 		int height = Screen.height;
 		
 		// The texture matches the full screen size at each call, so rotation or resize is picked
-		// up; RGB24 drops alpha.
+		// up; RGB24 drops alpha. The previous share's texture is released first.
+		if (screenShot != null)
+		{
+			Destroy(screenShot);
+		}
 		screenShot = new Texture2D(width, height, TextureFormat.RGB24, false);
 		
 		// Write the data from the screeenshot into our screenshot texture object

@@ -168,7 +168,7 @@ public class MixieManagerInterface : MonoBehaviour {
 			// Because the loop above already stopped all tweening, this usually falls through to
 			// play the forward tween.
 			ToggleTween thisMixieToggleTween = this.gameObject.GetComponentInChildren<ToggleTween>();
-			if(thisMixieToggleTween != null & thisMixieToggleTween.IsTweening())
+			if(thisMixieToggleTween != null && thisMixieToggleTween.IsTweening())
 			{
 				DeactiveMixieTweening(thisMixieToggleTween);
 	
@@ -179,7 +179,10 @@ public class MixieManagerInterface : MonoBehaviour {
 			{
 				// unlockText may contain {0}, which is replaced by the creature's name.
 				ShowMixieInfoText(string.Format(mixieInfoToUse.unlockText, mixieInfoToUse.mixieName));
-				thisMixieToggleTween.PlayFowardTweenGroup();
+				if(thisMixieToggleTween != null)
+				{
+					thisMixieToggleTween.PlayFowardTweenGroup();
+				}
 				
 				MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(SoundManager.SoundTypes.LS_MixieTouched);
 			}

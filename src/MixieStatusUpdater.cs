@@ -27,7 +27,9 @@ public class MixieStatusUpdater : MonoBehaviour {
         // On a theme change the old tween is stopped and notifying is reset, so the check below
         // starts the new theme's tween.
         if (currentTheme != ThemeManager.theme) {
-            tweenToUse.enabled = false;
+            if (tweenToUse != null) {
+                tweenToUse.enabled = false;
+            }
             notifying = false;
             currentTheme = ThemeManager.theme;
             GetTweenToUse();

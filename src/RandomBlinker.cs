@@ -68,7 +68,6 @@ public class RandomBlinker : MonoBehaviour
         while (blinking)
         {
             //Pick left or right
-            UnityEngine.Random.seed = (int)System.DateTime.Now.Ticks;
             // Range with int arguments excludes the max, so this yields only 0 or 1.
             var leftOrRight = UnityEngine.Random.Range(0, 2);
 

@@ -74,6 +74,7 @@ public class SwipeManager : MonoBehaviour {
 
 			if (t.phase == TouchPhase.Began) {
 				firstPressPos = new Vector2 (t.position.x, t.position.y);
+				_moveCompleted = false;
 			}
 
             if (t.phase == TouchPhase.Moved && !_moveCompleted) {
@@ -84,7 +85,7 @@ public class SwipeManager : MonoBehaviour {
                     swipeDirection = Swipe.None;
 					return;
                 }
-                // Only one swipe is reported per touch. The flag is reset when the touch ends.
+                // Only one swipe is reported per touch. The flag is reset when the touch ends or the next one begins.
                 _moveCompleted = true;
                 currentSwipe.Normalize();
 

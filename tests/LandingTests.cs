@@ -254,6 +254,11 @@ public class LandingTests
 		TestGame.Restart();
 		Assert.Equal("Reptilly", Get<UILabel>("MixieReptillyLabel").text);
 		Assert.Equal("NEW!", Get<UILabel>("MixieHungryLabel").text);
+
+		// An earned mixie without a tween still shows its text when selected.
+		UnityEngine.Object.DestroyImmediate(Host.Find("MixieHungry").GetComponentInChildren<ToggleTween>());
+		TestGame.Run("tap:MixieHungry");
+		Assert.StartsWith("Hungry came along", Get<UILabel>("MixieInfoLabel").text);
 	}
 
 	[Fact]
