@@ -28,8 +28,8 @@ public class EatingAnim : MonoBehaviour {
 	}
 	
 	public void AdvanceCloseMouthAnim(){
-		// The check stops at index 1, so closing the mouth never returns to frame 0.
-		if((currentEatIndex - 1) > 0){
+		// Stops at frame 0, the closed mouth.
+		if((currentEatIndex - 1) >= 0){
 			currentEatIndex --;
 			thisSpriteRenderer.sprite = eatingSprites[currentEatIndex];
 		}

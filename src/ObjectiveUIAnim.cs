@@ -71,7 +71,7 @@ public class ObjectiveUIAnim : MonoBehaviour
 					UIActiveObjList[j].checkUnderLaySpriteScript.alpha 				= 1.0f;
 					UIActiveObjList[j].checkUnderLaySpriteScript.MarkAsChanged();
 
-					ObjCompleteScaleTween(UIActiveObjList[j].thisObjectiveGO,0.9f);
+					ObjCompleteScaleTween(UIActiveObjList[j].thisObjectiveGO,scaleOfCompletedObjective);
 					CounterAlphaTween(UIActiveObjList[j].thisObjectiveGO.GetComponent<ObjectiveReferenceHolder>().ObjectiveCounter, 1, 0);
 
 					// Set before CompleteObj, which may reshuffle the slots this loop is reading.
@@ -243,8 +243,8 @@ public class ObjectiveUIAnim : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only slots 2 and 3 exit: slot 2 to the left (0.2), slot 3 to the right (0.8). Other indices
-	/// do nothing.
+	/// Only slots 2 and 3 exit: slot 2 to the left (0.2), slot 3 to the right (0.8), and the entry is
+	/// destroyed once faded. Other indices do nothing.
 	/// </summary>
 	private void TweenDestroy(int indexOfObjectToDestroy)
 	{
@@ -252,11 +252,13 @@ public class ObjectiveUIAnim : MonoBehaviour
 		{
 			ObjRelPositionTweenOnX(UIActiveObjList[indexOfObjectToDestroy],0.2f);
 			ObjAlphaTween(UIActiveObjList[indexOfObjectToDestroy],1f,0f);
+			Destroy(UIActiveObjList[indexOfObjectToDestroy].thisObjectiveGO,alphaTweenDurations);
 		}
 		else if(indexOfObjectToDestroy==3)
 		{
 			ObjRelPositionTweenOnX(UIActiveObjList[indexOfObjectToDestroy],0.8f);
 			ObjAlphaTween(UIActiveObjList[indexOfObjectToDestroy],1f,0f);
+			Destroy(UIActiveObjList[indexOfObjectToDestroy].thisObjectiveGO,alphaTweenDurations);
 		}
 	}
 
@@ -387,7 +389,7 @@ public class ObjectiveUIAnim : MonoBehaviour
 		}
 		else
 		{
-			fromVec = new Vector2((objToTween.mAnchors.topAnchor.relative-objToTween.mAnchors.bottomAnchor.relative)/2,(objToTween.mAnchors.rightAnchor.relative-objToTween.mAnchors.leftAnchor.relative)/2);
+			fromVec = new Vector2((objToTween.mAnchors.rightAnchor.relative-objToTween.mAnchors.leftAnchor.relative)/2,(objToTween.mAnchors.topAnchor.relative-objToTween.mAnchors.bottomAnchor.relative)/2);
 		}
 
 		TweenPositionRelative 	tw 						= objToTween.thisObjectiveGO.GetComponent<TweenPositionRelative>();

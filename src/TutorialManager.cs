@@ -167,6 +167,10 @@ public class TutorialManager : MonoBehaviour
         {
             Debug.Log("Could not find GameRoot camera or possibly UIRoot camera");
             gameRootCamera = Camera.main;
+            if (UIRootCamera == null)
+            {
+                UIRootCamera = Camera.main;
+            }
         }
 		Utils.tutorialManager = this;
         
@@ -389,6 +393,9 @@ public class TutorialManager : MonoBehaviour
         // currentTutIndex to -1, and then this tutorial is not finished a second time.
         if(CurrentTutorial != null)
         {
+            // A pause (LevelComplete) ends first: the delay runs on scaled time, which stands still
+            // while paused.
+            FinishTutorialSpecificConditions(CurrentTutorial);
             yield return new WaitForSeconds(CurrentTutorial.tutorialFinishedDelayTime);
             if (currentTutIndex != -1)
             {
@@ -449,7 +456,6 @@ public class TutorialManager : MonoBehaviour
                     }
                     InsertTutorialToQueue(transTutorial, 0);
                 }
-                FinishTutorialSpecificConditions(CurrentTutorial);
                 // On a grid transition, currentTutIndex is left set and the queue stays held.
                 // InitBetweenGridWait and NextGridWait read CurrentTutorial and need it to be
                 // non-null.
@@ -835,9 +841,8 @@ public class TutorialManager : MonoBehaviour
         {
             case TutorialType.LevelComplete:
                 Utils.gameManager.paused = true;
-                // Time.timeScale 0 freezes scaled time. WaitForSeconds runs on scaled time, so a
-                // delay started while paused does not elapse until
-                // FinishTutorialSpecificConditions sets the scale back to 1.
+                // Time.timeScale 0 freezes scaled time. FinishTutorialSpecificConditions sets the
+                // scale back to 1 before the finish delay, which runs on scaled time.
                 Time.timeScale = 0f;
                 break;
         }
@@ -899,9 +904,10 @@ public class TutorialManager : MonoBehaviour
             }
 
             // A new holder is made on every arrow showing and placed under the target's parent, so
-            // the arrow moves with that parent. Its world position is set after parenting, so the
-            // offset is in world units.
-            arrowHolder = (GameObject)Instantiate(new GameObject(), Vector3.zero, Quaternion.identity);
+            // the arrow moves with that parent; the previous holder is destroyed once the arrow has
+            // left it. Its world position is set after parenting, so the offset is in world units.
+            GameObject previousArrowHolder = arrowHolder;
+            arrowHolder = new GameObject();
             arrowHolder.name = "Arrow Holder";
             arrowHolder.transform.SetParent(tutorialToDisplay.objectToPointAt.transform.parent, false);
 
@@ -909,6 +915,10 @@ public class TutorialManager : MonoBehaviour
             // With worldPositionStays false the arrow keeps its local pose, so it sits at the
             // holder origin and turns with the holder's 180 or 0 degree rotation.
             arrowObject.transform.SetParent(arrowHolder.transform, false);
+            if (previousArrowHolder != null)
+            {
+                Destroy(previousArrowHolder);
+            }
             if (tutorialToDisplay.arrowPointDirection == PointDirection.Down)
             {
                 arrowHolder.transform.eulerAngles = new Vector3(0, 0, 180);
@@ -918,7 +928,7 @@ public class TutorialManager : MonoBehaviour
                 arrowHolder.transform.eulerAngles = new Vector3(0, 0, 0);
             }
             arrowObject.SetActive(true);
-            if (!tutorialToDisplay.manualPosition && !tutorialToDisplay.includeArrow)
+            if (!tutorialToDisplay.manualPosition)
             {
                 if (gameRootCamera.WorldToScreenPoint(arrowHolder.transform.position).y >= Screen.height / 2f)
                 {
@@ -1090,6 +1100,7 @@ public class TutorialManager : MonoBehaviour
                     if (!foundTut)
                     {
                         tutListInput.RemoveAt(i);
+                        i--;
                     }
                 }
             }

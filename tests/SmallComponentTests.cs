@@ -111,7 +111,7 @@ public class SmallComponentTests
 	}
 
 	[Fact]
-	public void EatingAnim_OpensToTheLastFrameAndClosesBackToFrameOne()
+	public void EatingAnim_OpensToTheLastFrameAndClosesBackToTheClosedMouth()
 	{
 		GameObject mixie = new GameObject("Mixie");
 		SpriteRenderer sr = mixie.AddComponent<SpriteRenderer>();
@@ -125,7 +125,7 @@ public class SmallComponentTests
 		Assert.Same(frames[2], sr.sprite);
 		for (int i = 0; i < 3; i++)
 			eating.AdvanceCloseMouthAnim();
-		Assert.Same(frames[1], sr.sprite);
+		Assert.Same(frames[0], sr.sprite);
 	}
 
 	[Fact]

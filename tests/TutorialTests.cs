@@ -97,6 +97,8 @@ public class TutorialTests
 		typeof(TutorialManager).GetMethod("SaveCompletedTutorials", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(TM, null);
 		Assert.True(Saved(T.HowToSwipe) && Saved(T.MoveCounter));
 
+		// A finish delay ends the pause too, though scaled time stands still.
+		TM.tutList.First(t => t.tutorialType == T.LevelComplete).tutorialFinishedDelayTime = 0.5f;
 		TestGame.Run("tap:TutorialPopupCheckbox", "tap:TutorialPopupCheckbox");
 		Assert.Equal(T.LevelComplete, Shown);
 		Assert.Equal(0f, Time.timeScale);
@@ -107,6 +109,21 @@ public class TutorialTests
 		TestGame.Run("wait:4");
 		Assert.Equal("Level1", Application.loadedLevelName);
 		Assert.True(SaveManager.Instance.GetTutorialLevelStatus("LevelTutorial"));
+	}
+
+	[Fact]
+	public void AnArrowTutorialFinishesInASceneWithoutTheUICamera()
+	{
+		// The manager wakes as in a scene whose UI camera has another name.
+		TestGame.Start("Grid4x4");
+		GameObject.Find("Camera").name = "UICamera";
+		typeof(TutorialManager).GetField("UIRootCamera", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TM, null);
+		typeof(TutorialManager).GetMethod("Awake", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(TM, null);
+		TM.CheckForAdditionalIntroPopup();
+		TM.TriggerTutorial(T.LockedTile, GameObject.Find("Piece_0_0"));
+		string log = TestGame.Run("wait:1", "tap:TutorialPopupCheckbox");
+		Assert.DoesNotContain("Exception", log);
+		Assert.Same(Camera.main.transform, TM.arrowObject.transform.parent.parent);
 	}
 
 	[Fact]
