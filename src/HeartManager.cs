@@ -94,8 +94,8 @@ public class HeartManager {
 
 		ES2.Save (NumberOfHearts, _heartInfoHeartNumKey, _settings);
 		ES2.Save (secondsLeftToNextHeart, _heartInfoSecondsKey, _settings);
-		// Stored as text in the invariant culture, so LoadHeartInfo reads it whatever the device's culture.
-		ES2.Save (DateTime.Now.ToString(CultureInfo.InvariantCulture), _heartInfoTimeKey, _settings);
+		// Stored as round-trip text, so LoadHeartInfo reads it whatever the device's culture.
+		ES2.Save (DateTime.Now.ToString("o", CultureInfo.InvariantCulture), _heartInfoTimeKey, _settings);
 
 
 	}
