@@ -12,19 +12,19 @@ public class MonoBehaviourSingleton<TSelfType> : MonoBehaviour where TSelfType :
 		get
 		{
 			// If it hasn't been set yet
-			if (MonoBehaviourSingleton<TSelfType>.instance == null)
+			if (instance == null)
 			{
 				// Attempt to find the object if it exists already
-				MonoBehaviourSingleton<TSelfType>.instance = (TSelfType) FindObjectOfType(typeof(TSelfType));
+				instance = (TSelfType) FindObjectOfType(typeof(TSelfType));
 				// If it is still null, create a new instance
-				if (MonoBehaviourSingleton<TSelfType>.instance == null)
+				if (instance == null)
 				{
-					MonoBehaviourSingleton<TSelfType>.instance = new GameObject(typeof(TSelfType).Name).AddComponent<TSelfType>();
+					instance = new GameObject(typeof(TSelfType).Name).AddComponent<TSelfType>();
 				}
 			}
 			// Ensure that we don't get destroyed on load!
-			DontDestroyOnLoad(MonoBehaviourSingleton<TSelfType>.instance.gameObject);
-			return MonoBehaviourSingleton<TSelfType>.instance;
+			DontDestroyOnLoad(instance.gameObject);
+			return instance;
 		}
 	}
 }
