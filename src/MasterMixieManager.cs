@@ -90,11 +90,11 @@ public class MasterMixieManager : MonoBehaviour {
     IEnumerator PlayMixieNotification(ToggleTween toggleTween) {
 
         toggleTween.PlayFowardTweenGroup();
-        Debug.Log(string.Format("PlayFowardTweenGroup.",new object[0]));
+        Debug.Log("PlayFowardTweenGroup.");
         yield return new WaitForSeconds(ShowNotificationTime);
         
         toggleTween.PlayReverseTweenGroup();
-        Debug.Log(string.Format("PlayReverseTweenGroup.",new object[0]));
+        Debug.Log("PlayReverseTweenGroup.");
 
         bool stillTweening = true;
         while (stillTweening) {
@@ -125,7 +125,7 @@ public class MasterMixieManager : MonoBehaviour {
         Debug.Log(string.Format("Remove from queue Mixie: {0}.",mixieBeingDone.mixieName));
 
         yield return new WaitForSeconds(TimeBetweenNotifications);
-        Debug.Log(string.Format("doingMixieEarned = false",new object[0]));
+        Debug.Log("doingMixieEarned = false");
     }
 
     void Update() {

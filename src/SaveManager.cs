@@ -130,7 +130,7 @@ public class SaveManager
                 returnResult = ES2.Load<int> (key, settings);
             }
         } catch (System.Exception e) {
-            Debug.Log (string.Format ("For some reason custom value could not be retrieved."));
+            Debug.Log ("For some reason custom value could not be retrieved.");
             Debug.Log (string.Format ("Exception! {0}", e.ToString ()));
         }
         

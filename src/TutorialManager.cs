@@ -1053,7 +1053,7 @@ public class TutorialManager : MonoBehaviour
     private void LoadTutorialList()
     {
         // Resources.Load takes a path relative to a Resources folder, with no extension.
-        tutInfoAssetPath = string.Format("LevelConfig/TutorialInfo/TutorialBaseAsset", new object[0]);
+        tutInfoAssetPath = "LevelConfig/TutorialInfo/TutorialBaseAsset";
         try
         {
             tutListHolder = (TutorialListHolder)Resources.Load(tutInfoAssetPath, typeof(TutorialListHolder));
