@@ -14,8 +14,7 @@ public class AnimationBufferToMixie : MonoBehaviour
 		// AnimateFallingPrefab.
 		GameObject mixie = gameObject.transform.GetChild (0).gameObject;
 		mixiesLifespanScript = mixie.GetComponent<Lifespan> ();
-		GameObject temp = pieceEaten as GameObject;
-		mixiesLifespanScript.tilePieceTracker = temp.GetComponent<PieceTracker> ();
+		mixiesLifespanScript.tilePieceTracker = (pieceEaten as GameObject).GetComponent<PieceTracker> ();
 		// The eaten piece is registered with its master as the piece to destroy before the eat
 		// animation is triggered.
 		mixiesLifespanScript.tilePieceTracker.piece.master.pieceToDestroySlot = mixiesLifespanScript.tilePieceTracker.piece;

@@ -90,7 +90,7 @@ public class ObjectiveUIAnim : MonoBehaviour
 	/// </summary>
 	private bool ActivateUIObjective(UIObjective objectiveToActivate)
 	{
-		objectiveToActivate.thisObjectiveGO = (GameObject)NGUITools.AddChild(gameObject,(GameObject)Resources.Load("UI/Objective"));
+		objectiveToActivate.thisObjectiveGO = NGUITools.AddChild(gameObject,(GameObject)Resources.Load("UI/Objective"));
 
 		if(!objectiveToActivate.PopulateMe())
 		{

@@ -16,7 +16,7 @@ public class PortalA: PanelDefinition
 
 	private void Awake()
 	{
-		this.gm = (GameObject.Find ("GameManagerPanel").GetComponent<GameManager> ());
+		this.gm = GameObject.Find ("GameManagerPanel").GetComponent<GameManager> ();
 
 		this.boardA.Clear ();
 		this.boardB.Clear ();
@@ -133,7 +133,7 @@ public class PortalA: PanelDefinition
 
 	private int[] getExitPath(Board board) 
 	{
-		int[] path = {board.arrayRef [0], (board.arrayRef [1])};
+		int[] path = {board.arrayRef [0], board.arrayRef [1]};
 		return path;
 	}
 }

@@ -112,8 +112,7 @@ public class SaveManager
 
     public void SaveLevelPathState (int customVal)
     {
-        string key = splineAnimCustomValueKey;
-        ES2.Save (customVal, key, settings);
+        ES2.Save (customVal, splineAnimCustomValueKey, settings);
     }
 
     public int LoadLevelPathState ()
@@ -123,11 +122,10 @@ public class SaveManager
         new ES2Init ().Awake ();
         
         int returnResult = 0;
-        string key = splineAnimCustomValueKey;
         
         try {
-            if (ES2.Exists (key, settings)) {
-                returnResult = ES2.Load<int> (key, settings);
+            if (ES2.Exists (splineAnimCustomValueKey, settings)) {
+                returnResult = ES2.Load<int> (splineAnimCustomValueKey, settings);
             }
         } catch (System.Exception e) {
             Debug.Log ("For some reason custom value could not be retrieved.");
