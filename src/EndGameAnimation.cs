@@ -95,14 +95,13 @@ public class EndGameAnimation : MonoBehaviour {
 
 		// One quarter of the area's right edge in local space, used as the sideways wobble range.
 		float widthOfRect = gameManagerTransform.InverseTransformPoint ( topRight ).x / 4f;
-		// Despite its name, yPos holds the random horizontal start position.
-		float yPos = UnityEngine.Random.Range ( gameManagerTransform.InverseTransformPoint ( bottomLeft ).x, gameManagerTransform.InverseTransformPoint ( topRight ).x );
+		float xStartPosition = UnityEngine.Random.Range ( gameManagerTransform.InverseTransformPoint ( bottomLeft ).x, gameManagerTransform.InverseTransformPoint ( topRight ).x );
 
-		float xPos = UnityEngine.Random.Range ( yPos - widthOfRect , yPos + widthOfRect );
-		float xMidPosition = UnityEngine.Random.Range ( yPos - widthOfRect , yPos + widthOfRect ) ;
+		float xPos = UnityEngine.Random.Range ( xStartPosition - widthOfRect , xStartPosition + widthOfRect );
+		float xMidPosition = UnityEngine.Random.Range ( xStartPosition - widthOfRect , xStartPosition + widthOfRect ) ;
 
 		// z is -0.5 throughout, keeping the creature in front of the board.
-		Vector3 topPosition = new Vector3 ( yPos , gameManagerTransform.InverseTransformPoint ( topRight ).y , -.5f ) ;
+		Vector3 topPosition = new Vector3 ( xStartPosition , gameManagerTransform.InverseTransformPoint ( topRight ).y , -.5f ) ;
 		Vector3 finalPosition = new Vector3 ( gameManagerTransform.InverseTransformPoint ( pieceTransform.TransformPoint ( Vector3.zero )).x , gameManagerTransform.InverseTransformPoint ( pieceTransform.TransformPoint ( Vector3.zero )).y, -.5f );
 		Vector3 endPosition = new Vector3 ( Utils.gameManager.gameObject.transform.InverseTransformVector ( pieceTransform.TransformPoint ( Vector3.zero ) ).x + 0f, Utils.gameManager.gameObject.transform.InverseTransformVector ( bottomLeft ).y * 1.25f, -.5f );
 

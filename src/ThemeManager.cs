@@ -157,8 +157,8 @@ public class ThemeManager : MonoBehaviour
 		page = (Pages)( (int)page + 1);
 
 		GameObject nextPage = GetPage( page , theme );
-		TweenPositionRelative[] tweenz = nextPage.GetComponents<TweenPositionRelative>();
-		SetNextPageTweens( tweenz );
+		TweenPositionRelative[] nextPageTweens = nextPage.GetComponents<TweenPositionRelative>();
+		SetNextPageTweens( nextPageTweens );
 
 		ToggleTween currentToggleTween = currentPage.GetComponent<ToggleTween>();
 		ToggleTween nextToggleTween = nextPage.GetComponent<ToggleTween>();
@@ -185,8 +185,8 @@ public class ThemeManager : MonoBehaviour
 		page = (Pages)( (int)page - 1);
 
 		GameObject nextPage = GetPage( page , theme );
-		TweenPositionRelative[] tweenz = nextPage.GetComponents<TweenPositionRelative>();
-		SetCurrentPageTweens( tweenz );
+		TweenPositionRelative[] nextPageTweens = nextPage.GetComponents<TweenPositionRelative>();
+		SetCurrentPageTweens( nextPageTweens );
 
 		ToggleTween currentToggleTween = currentPage.GetComponent<ToggleTween>();
 		ToggleTween nextToggleTween = nextPage.GetComponent<ToggleTween>();

@@ -1013,20 +1013,20 @@ public class TutorialManager : MonoBehaviour
         if (tutorialToDisplay.tutorialDestroyCondition == TutorialDestroyCondition.Checkmark)
         {
             TutPopupImageCheckBox.SetActive(true);
-            UIWidget kookyImageWidget = TutPopupImageObject.GetComponent<UIWidget>();
-            kookyImageWidget.bottomAnchor.relative = 0.3f;
-            kookyImageWidget.topAnchor.relative = 0.6f;
-            kookyImageWidget.leftAnchor.relative = 0.375f;
-            kookyImageWidget.rightAnchor.relative = 0.625f;
+            UIWidget imageWidget = TutPopupImageObject.GetComponent<UIWidget>();
+            imageWidget.bottomAnchor.relative = 0.3f;
+            imageWidget.topAnchor.relative = 0.6f;
+            imageWidget.leftAnchor.relative = 0.375f;
+            imageWidget.rightAnchor.relative = 0.625f;
         }
         else
         {
             TutPopupImageCheckBox.SetActive(false);
-            UIWidget kookyImageWidget = TutPopupImageObject.GetComponent<UIWidget>();
-            kookyImageWidget.bottomAnchor.relative = 0.1f;
-            kookyImageWidget.topAnchor.relative = 0.6f;
-            kookyImageWidget.leftAnchor.relative = 0.275f;
-            kookyImageWidget.rightAnchor.relative = 0.725f;
+            UIWidget imageWidget = TutPopupImageObject.GetComponent<UIWidget>();
+            imageWidget.bottomAnchor.relative = 0.1f;
+            imageWidget.topAnchor.relative = 0.6f;
+            imageWidget.leftAnchor.relative = 0.275f;
+            imageWidget.rightAnchor.relative = 0.725f;
         }
         TutPopupImageObject.GetComponent<UI2DSprite>().sprite2D = tutorialToDisplay.imageToInclude;
         TutPopupImageObject.GetComponent<UI2DSprite>().MarkAsChanged();
